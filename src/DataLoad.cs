@@ -138,3 +138,11 @@ public class TipData
 
     public string tips;
 }
+
+[Serializable]
+public class Datas
+{
+    public string Id;
+
+    public string Name;
+}

@@ -106,3 +106,21 @@ public enum GameControlEnum
     LoadLevel = 0,
     InitLevelPanel,
 }
+
+/// <summary>
+/// 看广告的奖励类型
+/// </summary>
+public enum AdType
+{
+    Key = 2,
+    Health = 4,
+}
+
+/// <summary>
+/// 体力不足时的打点
+/// </summary>
+public enum OperationState
+{
+    ClickHealth = 1,
+    SeeHealth = 2,
+}

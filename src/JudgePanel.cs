@@ -17,7 +17,7 @@ public class JudgePanel : MonoBehaviour
         Instance = this;
     }
 
-    public void ShowJudge(Vector3 pos, bool isCorrect, Action callBack = null)
+    public void ShowJudge(Vector3 pos, bool isCorrect = false, Action callBack = null)
     {
         if (isCorrect)
         {
@@ -40,7 +40,7 @@ public class JudgePanel : MonoBehaviour
 
     }
 
-    public void ShowJudge(bool isCorrect, Action callBack = null)
+    public void ShowJudge(bool isCorrect = false, Action callBack = null)
     {
         // Screen centre converted to world space with z forced to 0 so the effect sits on the UI
         // plane.

@@ -107,7 +107,7 @@ public class NetWorkManager : MonoBehaviour
     /// </summary>
     /// <param name="aType"></param>
     /// <param name="callBack"></param>
-    public void GetAward(AwardType aType, Action<int, int> callBack, Action callBackWrong)
+    public void GetAward(AwardType aType, Action<int, int> callBack, Action callBackWrong = null)
     {
         if (!isRequestGetAward)
         {
@@ -150,7 +150,7 @@ public class NetWorkManager : MonoBehaviour
     /// 进入跨关
     /// </summary>
     /// <param name="level"></param>
-    public void EnterLevel(int level, Action<int> callBack, Action wrongCallBack)
+    public void EnterLevel(int level, Action<int> callBack, Action wrongCallBack = null)
     {
         if (!isRequestEnterLevel)
         {
