@@ -74,8 +74,12 @@ namespace UnityEngine.Networking
 
         internal static UnityWebRequest Get(string uri, DownloadHandler handler) => new UnityWebRequest(uri, HttpMethod.Get, null, handler);
 
+        /// <summary>Host: requests sent and not yet answered.</summary>
+        public static int InFlight;
+
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
+            System.Threading.Interlocked.Increment(ref InFlight);
             task = Task.Run(Send);
             return new UnityWebRequestAsyncOperation { request = this };
         }
@@ -98,6 +102,7 @@ namespace UnityEngine.Networking
                 isNetworkError = true;
                 error = e.InnerException?.Message ?? e.Message;
             }
+            System.Threading.Interlocked.Decrement(ref InFlight);
         }
     }
 
