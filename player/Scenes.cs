@@ -137,6 +137,7 @@ public static class Scenes
             Type type = typeof(DataManager).Assembly.GetType(row.GetAttribute("PreGameName"));
             if (type == null) continue;
             GameObject level = Child(prefabs, type.Name);
+            level.AddComponent<Image>();
             Wire(level.AddComponent(type));
             if (type == typeof(LittleGame_30)) Wire(level.AddComponent<HitSendInfo>());
             levels.Add(level);

@@ -23,7 +23,8 @@ public static class Play
     static Play()
     {
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
-        Debug.Output = TextWriter.Null;
+        string log = Environment.GetEnvironmentVariable("GAME_LOG");
+        Debug.Output = log == null ? TextWriter.Null : new StreamWriter(log) { AutoFlush = true };
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "prefs-" + Path.GetRandomFileName());
         Scenes.Register();
     }
@@ -42,6 +43,25 @@ public static class Play
         SceneManager.LoadSceneAsync(0);
         Step();
         if (toStartScreen) Until(() => LevelSelectPanel.Instance && LevelSelectPanel.Instance.currentRows > 0);
+    }
+
+    /// <summary>Boots a player whose saved progress is the given level.</summary>
+    public static void BootAt(int level)
+    {
+        Boot();
+        Player.level = level;
+        Boot(SystemInfo.deviceUniqueIdentifier);
+    }
+
+    public static LevelElement Grid(int levelID) =>
+        Field<System.Collections.Generic.Dictionary<int, LevelElement>>(LevelSelectPanel.Instance, "dicLevelElement")[levelID];
+
+    /// <summary>Opens a level from the level select grid, as a player does.</summary>
+    public static GameObject Open(int levelID)
+    {
+        Click(Field<Button>(CommonPanel.Instance, "btnLevelSelect"));
+        Click(Grid(levelID));
+        return UnityEngine.Object.FindObjectOfType<GameLoader>().currentGame;
     }
 
     public static void Step(int frames = 1, float dt = 0.02f)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's 2D physics: no forces or gravity, only contacts. Each frame, pairs
-// of enabled box colliders on active objects whose boxes overlap, with a Rigidbody2D on at least one,
+// of enabled box colliders on active objects whose boxes overlap, with a Rigidbody2D on at least one
+// (not the same one: a body's own colliders never touch),
 // get OnTriggerEnter2D/Exit2D (either is a trigger) or OnCollisionEnter2D/Exit2D, on both objects.
 using System;
 using System.Collections.Generic;
@@ -79,7 +80,8 @@ namespace UnityEngine
                 {
                     Collider2D a = all[i], b = all[j];
                     if (a.gameObject == b.gameObject || touching.ContainsKey((a, b)) || touching.ContainsKey((b, a))) continue;
-                    if (a.GetComponentInParent<Rigidbody2D>() == null && b.GetComponentInParent<Rigidbody2D>() == null) continue;
+                    Rigidbody2D ra = a.GetComponentInParent<Rigidbody2D>(), rb = b.GetComponentInParent<Rigidbody2D>();
+                    if (ra == rb) continue;
                     if (!Live(a) || !Live(b) || !Overlap(a, b)) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     touching[(a, b)] = trigger;
