@@ -39,6 +39,10 @@ public static class Play
         Engine.Reset();
         Engine.Errors.Clear();
         Application.HasQuit = false;
+        Input.touches = new Touch[0];
+        Input.acceleration = Vector3.zero;
+        Input.gyro.gravity = Vector3.zero;
+        Input.gyro.userAcceleration = Vector3.zero;
         SystemInfo.deviceUniqueIdentifier = device ?? "device-" + Interlocked.Increment(ref devices);
         SceneManager.LoadSceneAsync(0);
         Step();
@@ -62,6 +66,76 @@ public static class Play
         Click(Field<Button>(CommonPanel.Instance, "btnLevelSelect"));
         Click(Grid(levelID));
         return UnityEngine.Object.FindObjectOfType<GameLoader>().currentGame;
+    }
+
+    static readonly System.Collections.Generic.Dictionary<int, int> levels = new System.Collections.Generic.Dictionary<int, int>();
+
+    /// <summary>The level number (grid position) of a GameID, as the table orders them.</summary>
+    public static int LevelOf(int gameID)
+    {
+        if (levels.Count == 0)
+        {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.LoadXml(Scenes.LevelTable());
+            foreach (System.Xml.XmlElement row in doc.SelectNodes("/List/Data"))
+                if (int.TryParse(row.GetAttribute("GameID"), out int id)) levels[id] = int.Parse(row.GetAttribute("level"));
+        }
+        return levels[gameID];
+    }
+
+    /// <summary>Boots a player for whom this level is the next one and starts it; returns the level object.</summary>
+    public static GameObject Level(int gameID)
+    {
+        BootAt(LevelOf(gameID) - 1);
+        Click(UnityEngine.Object.FindObjectOfType<StartPanel>().btnStart);
+        Assert.Equal(gameID, GameLoader.currentGameID);
+        return UnityEngine.Object.FindObjectOfType<GameLoader>().currentGame;
+    }
+
+    /// <summary>How often a sound was played: clip_Correct and clip_Wrong are the judge's marks.</summary>
+    public static int Sounds(string clip) =>
+        System.Linq.Enumerable.Count(Field<AudioSource>(AudioManager.Instance, "audioOtherSound").Played, c => c.name == clip);
+
+    public static int Wrongs => Sounds("clip_Wrong");
+
+    /// <summary>The correct mark, then the settlement with the level's end words, and the pass at the server.</summary>
+    public static void Won(int gameID)
+    {
+        Until(() => Field<GameObject>(SettlementPanel.Instance, "rootPanel").activeSelf);
+        Assert.Equal(1, Sounds("clip_Correct"));
+        Assert.Equal(DataManager.Instance.GetGameData(gameID).EndWords, Field<Text>(SettlementPanel.Instance, "content").text);
+        Until(() => Player.level == LevelOf(gameID));
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>Level design: a new object under parent, with an Image and the given parts.</summary>
+    public static GameObject Add(GameObject parent, string name, params Type[] parts)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        go.AddComponent<Image>();
+        foreach (Type t in parts) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>Gives an object a box collider of size pixels (a trigger when asked), and a body.</summary>
+    public static GameObject Box(GameObject go, float size = 50, bool trigger = false, bool body = true)
+    {
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(size, size);
+        box.isTrigger = trigger;
+        if (body) go.AddComponent<Rigidbody2D>();
+        return go;
+    }
+
+    /// <summary>Drags go by the given screen offset in steps and lets go over dropOn.</summary>
+    public static void Drag(GameObject go, Vector2 by, GameObject dropOn = null, int steps = 5)
+    {
+        Step();
+        Pointer p = Pointer.Press(go);
+        p.MoveTo(Pointer.ScreenPoint(go) + by, steps).Release(dropOn);
+        Step();
+        Settle();
     }
 
     public static void Step(int frames = 1, float dt = 0.02f)
@@ -93,8 +167,12 @@ public static class Play
     public static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(o);
 
+    public static void Set(object o, string name, object value) =>
+        o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
+
     public static void Click(Component c)
     {
+        Step();
         Pointer.Tap(c.gameObject);
         Step();
         Settle();

@@ -30,6 +30,12 @@ namespace UnityEngine
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            for (Transform t = p; t != null; t = t.parentT)
+                if (t == this)
+                {
+                    Debug.LogError("Cannot make a transform a child of itself or of its own children: " + name);
+                    return;
+                }
             Vector3 pos = position, scale = lossyScale;
             float rot = WorldZ;
             parentT?.children.Remove(this);
