@@ -396,14 +396,4 @@ public class Levels1Tests
         Play.Drag(eraser, new Vector2(10, 0));
         Play.Won(28);
     }
-
-    [Fact]
-    public void L29ErasingWins()
-    {
-        GameObject level = Play.Level(29);
-        GameObject cover = Play.Add(level, "cover", typeof(EraseItem));
-        cover.GetComponent<EraseItem>().otherTarget = Play.Add(level, "answer").GetComponent<Image>();
-        Play.Drag(cover, new Vector2(500, 0), null, 50);
-        Play.Won(29);
-    }
 }

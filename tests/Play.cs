@@ -83,10 +83,14 @@ public static class Play
         return levels[gameID];
     }
 
-    /// <summary>Boots a player for whom this level is the next one and starts it; returns the level object.</summary>
-    public static GameObject Level(int gameID)
+    /// <summary>
+    /// Boots a player for whom this level is the next one and starts it; returns the level object.
+    /// A design is applied to the level's prefab first, as a level designer would.
+    /// </summary>
+    public static GameObject Level(int gameID, Action<GameObject> design = null)
     {
         BootAt(LevelOf(gameID) - 1);
+        design?.Invoke(UnityEngine.Object.FindObjectOfType<GameLoader>().littleGamesPre.Find(p => p.name == DataManager.Instance.GetGameData(gameID).PreGameName));
         Click(UnityEngine.Object.FindObjectOfType<StartPanel>().btnStart);
         Assert.Equal(gameID, GameLoader.currentGameID);
         return UnityEngine.Object.FindObjectOfType<GameLoader>().currentGame;
@@ -99,10 +103,10 @@ public static class Play
     public static int Wrongs => Sounds("clip_Wrong");
 
     /// <summary>The correct mark, then the settlement with the level's end words, and the pass at the server.</summary>
-    public static void Won(int gameID)
+    public static void Won(int gameID, int correctMarks = 1)
     {
         Until(() => Field<GameObject>(SettlementPanel.Instance, "rootPanel").activeSelf);
-        Assert.Equal(1, Sounds("clip_Correct"));
+        Assert.Equal(correctMarks, Sounds("clip_Correct"));
         Assert.Equal(DataManager.Instance.GetGameData(gameID).EndWords, Field<Text>(SettlementPanel.Instance, "content").text);
         Until(() => Player.level == LevelOf(gameID));
         Assert.Empty(Engine.Errors);
