@@ -142,6 +142,33 @@ public static class Play
         Settle();
     }
 
+    /// <summary>Drags go onto target, holds a moment so they touch, and lets go over it.</summary>
+    public static void DragOnto(GameObject go, GameObject target)
+    {
+        Step();
+        Pointer p = Pointer.Press(go);
+        p.MoveTo(Pointer.ScreenPoint(target), 5);
+        Step(2);
+        p.Release(target);
+        Step();
+        Settle();
+    }
+
+    /// <summary>Shakes the device upward the given number of times while tilted sideways.</summary>
+    public static void Shake(int times, float jolt = 0.4f)
+    {
+        Input.gyro.gravity = new Vector3(0.6f, 0, 0);
+        for (int i = 0; i < times; i++)
+        {
+            Input.acceleration = Vector3.zero;
+            Step();
+            Input.acceleration = new Vector3(0, jolt, 0);
+            Step();
+        }
+        Input.acceleration = Vector3.zero;
+        Step();
+    }
+
     public static void Step(int frames = 1, float dt = 0.02f)
     {
         for (int i = 0; i < frames; i++) Engine.Step(dt);
