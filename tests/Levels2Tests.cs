@@ -232,16 +232,32 @@ public class Levels2Tests
         Play.Won(44);
     }
 
-    [Theory]
-    [InlineData(29)]
-    [InlineData(45)]
-    public void ErasingWins(int gameID)
+    [Fact]
+    public void L29ScratchingTheCoverWins()
     {
-        GameObject level = Play.Level(gameID);
+        GameObject level = Play.Level(29);
         GameObject cover = Play.Add(level, "cover", typeof(EraseItem));
-        cover.GetComponent<EraseItem>().otherTarget = Play.Add(level, "answer").GetComponent<Image>();
-        Play.Drag(cover, new Vector2(500, 0), null, 50);
-        Play.Won(gameID);
+        Image answer = Play.Add(level, "answer").GetComponent<Image>();
+        answer.color = new Color(1, 1, 1, 0);
+        cover.GetComponent<EraseItem>().otherTarget = answer;
+        Play.Drag(cover, new Vector2(500, 0), null, 49);
+        Play.Drag(cover, new Vector2(10, 0), null, 1);
+        Play.Won(29);
+        Assert.Equal(1, answer.color.a);
+    }
+
+    [Fact]
+    public void L45WipingTheTextWins()
+    {
+        GameObject level = Play.Level(45);
+        GameObject text = Play.Add(level, "text", typeof(Erase));
+        Text words = new GameObject("words").AddComponent<Text>();
+        words.transform.SetParent(level.transform);
+        text.GetComponent<Erase>().currentText = words;
+        Play.Drag(text, new Vector2(100, 0));
+        Play.Run(0.5f);
+        Assert.False(Settled);
+        Play.Won(45);
     }
 
     [Fact]

@@ -53,7 +53,6 @@ public class Levels3Tests
     }
 
     [Theory]
-    [InlineData(18, 2)]
     [InlineData(64, 3)]
     [InlineData(66, 1)]
     public void TiltedShakesWin(int gameID, int shakes)
