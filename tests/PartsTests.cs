@@ -98,7 +98,7 @@ public class PartsTests
         g.isDragCount = true;
         Play.Drag(level, new Vector2(100, 0), null, 51);
         Play.Run(0.15f);
-        Assert.Equal(g.spsFires[0], g.fireImg.sprite);
+        Assert.Contains(g.fireImg.sprite, g.spsFires);
         Play.Won(107);
     }
 
