@@ -7,8 +7,6 @@ using Xunit;
 // Levels 01 to 29: each opened through the program, given the level design it needs, played.
 public class Levels1Tests
 {
-    static void Tap(GameObject go) => Play.Click(go.transform);
-
     [Fact]
     public void L01SwipeFromACornerTurnsTheRectangleIntoTheTiltedParallelogramWhichWins()
     {
@@ -19,7 +17,7 @@ public class Levels1Tests
         g.parallelogram_LeftGo.SetActive(false);
         g.rectangleGo.AddComponent<ClickItem>();
         g.dir = new Vector3(1, 1, 0).normalized;
-        Tap(g.parallelogram_RightGo.activeSelf ? g.parallelogram_RightGo : g.rectangleGo);
+        Play.Tap(g.parallelogram_RightGo.activeSelf ? g.parallelogram_RightGo : g.rectangleGo);
         Assert.Equal(1, Play.Wrongs);
 
         Pointer.Enter(Play.Add(g.gameObject, "corner", typeof(SendTargetID)));
@@ -31,7 +29,7 @@ public class Levels1Tests
         Play.Step();
         Assert.True(g.parallelogram_RightGo.activeSelf);
         Assert.False(g.rectangleGo.activeSelf);
-        Tap(g.parallelogram_RightGo);
+        Play.Tap(g.parallelogram_RightGo);
         Play.Won(1);
     }
 
@@ -70,11 +68,11 @@ public class Levels1Tests
     {
         LittleGame04 g = Play.Level(4).GetComponent<LittleGame04>();
         g.targetGo.AddComponent<DragAndSelect>();
-        Tap(Play.Add(g.gameObject, "other", typeof(DragAndSelect)));
+        Play.Tap(Play.Add(g.gameObject, "other", typeof(DragAndSelect)));
         Assert.Equal(1, Play.Wrongs);
         Play.Drag(g.targetGo, new Vector2(100, 0));
         Assert.False(Play.Field<GameObject>(SettlementPanel.Instance, "rootPanel").activeSelf);
-        Tap(g.targetGo);
+        Play.Tap(g.targetGo);
         Play.Won(4);
     }
 
@@ -93,13 +91,13 @@ public class Levels1Tests
             keys[i] = Play.Add(level, "key" + i, typeof(SendNumClick));
             keys[i].GetComponent<SendNumClick>().num = i.ToString();
         }
-        Tap(keys[1]);
+        Play.Tap(keys[1]);
         Play.Click(Play.Field<Button>(g, confirm));
         Assert.Equal(1, Play.Wrongs);
-        Tap(keys[2]);
+        Play.Tap(keys[2]);
         Play.Click(Play.Field<Button>(g, back));
         Play.Click(Play.Field<Button>(g, back));
-        foreach (char c in code) Tap(keys[c - '0']);
+        foreach (char c in code) Play.Tap(keys[c - '0']);
         if (gameID == 22) Assert.Equal("9", g.GetComponent<LittleGame_22>().num3.text);
         Play.Click(Play.Field<Button>(g, confirm));
         Play.Won(gameID);
@@ -116,7 +114,7 @@ public class Levels1Tests
         Assert.True(g.eggGo.GetComponent<Image>().enabled);
         Play.Run(0.4f);
         Assert.Equal(-200, g.chickenGo.transform.localPosition.x);
-        Tap(g.eggGo);
+        Play.Tap(g.eggGo);
         Play.Won(6);
     }
 
@@ -137,12 +135,12 @@ public class Levels1Tests
     {
         LittleGame_09 g = Play.Level(9).GetComponent<LittleGame_09>();
         g.goTarget.AddComponent<ClickItem>();
-        Tap(g.goTarget);
+        Play.Tap(g.goTarget);
         Assert.Equal(1, Play.Wrongs);
         Input.gyro.gravity = new Vector3(0, 0.5f, 0);
         Play.Step();
         Assert.True(g.go_LetterOpen.activeSelf);
-        Tap(g.goTarget);
+        Play.Tap(g.goTarget);
         Play.Won(9);
     }
 
@@ -214,14 +212,14 @@ public class Levels1Tests
     {
         LittleGame_13 g = Play.Level(13).GetComponent<LittleGame_13>();
         g.goTarget.AddComponent<ClickItem>();
-        Tap(g.goTarget);
+        Play.Tap(g.goTarget);
         Assert.Equal(1, Play.Wrongs);
         GameObject text = Play.Field<Text>(g, "targetText").gameObject;
         text.AddComponent<EraseText>();
         Play.Drag(text, new Vector2(300, 0), null, 20);
         Play.Run(0.6f);
         Assert.True(g.isErase);
-        Tap(g.goTarget);
+        Play.Tap(g.goTarget);
         Play.Won(13);
     }
 
@@ -236,7 +234,7 @@ public class Levels1Tests
         Play.Step(2);
         held.Release();
         Assert.False(Play.Field<GameObject>(SettlementPanel.Instance, "rootPanel").activeSelf);
-        Tap(Play.Add(g.gameObject, "WaterTap", typeof(ClickItem)));
+        Play.Tap(Play.Add(g.gameObject, "WaterTap", typeof(ClickItem)));
         Assert.True(g.go_Waterflow.activeSelf);
         held = Pointer.Press(hole);
         Thread.Sleep(2100);
@@ -249,16 +247,9 @@ public class Levels1Tests
     public void L18TwoShakesWhileTiltedTipTheBottleTapsAreWrong()
     {
         LittleGame_18 g = Play.Level(18).GetComponent<LittleGame_18>();
-        Tap(Play.Add(g.gameObject, "glass", typeof(DragUIAndReset)));
+        Play.Tap(Play.Add(g.gameObject, "glass", typeof(DragUIAndReset)));
         Assert.Equal(1, Play.Wrongs);
-        Input.gyro.gravity = new Vector3(0.6f, 0, 0);
-        for (int i = 0; i < 2; i++)
-        {
-            Input.acceleration = Vector3.zero;
-            Play.Step();
-            Input.acceleration = new Vector3(0, 0.4f, 0);
-            Play.Step();
-        }
+        Play.Shake(2);
         Assert.True(g.go_BottleDown.activeSelf);
         Play.Won(18);
     }
@@ -309,9 +300,9 @@ public class Levels1Tests
         Input.touches = new Touch[0];
         Assert.Equal(-457, g.root.transform.localPosition.x);
         g.target.AddComponent<ClickItem>();
-        Tap(Play.Add(g.root, "tree", typeof(ClickItem)));
+        Play.Tap(Play.Add(g.root, "tree", typeof(ClickItem)));
         Assert.Equal(1, Play.Wrongs);
-        Tap(g.target);
+        Play.Tap(g.target);
         Play.Won(21);
     }
 
@@ -353,9 +344,9 @@ public class Levels1Tests
         if (gameID == 73) Play.Set(level.GetComponent<LittleGame_73>(), "targetStr", name = "shell");
         GameObject target = level.transform.Find(name)?.gameObject ?? Play.Add(level, name);
         target.AddComponent<ClickItem>();
-        Tap(Play.Add(level, "other", typeof(ClickItem)));
+        Play.Tap(Play.Add(level, "other", typeof(ClickItem)));
         Assert.Equal(1, Play.Wrongs);
-        Tap(target);
+        Play.Tap(target);
         Play.Won(gameID);
     }
 
@@ -363,7 +354,7 @@ public class Levels1Tests
     public void L27TiltPoursTheWaterAndWinsASecondLaterTapsAreWrong()
     {
         LittleGame_27 g = Play.Level(27).GetComponent<LittleGame_27>();
-        Tap(Play.Add(g.gameObject, "cup", typeof(ClickItem)));
+        Play.Tap(Play.Add(g.gameObject, "cup", typeof(ClickItem)));
         Assert.Equal(1, Play.Wrongs);
         g.goWater.SetActive(false);
         Input.gyro.gravity = new Vector3(0.9f, 0, 0);

@@ -8,9 +8,6 @@ using Xunit;
 // Levels 30 to 59.
 public class Levels2Tests
 {
-    static void Tap(GameObject go) => Play.Click(go.transform);
-    static bool Settled => Play.Field<GameObject>(SettlementPanel.Instance, "rootPanel").activeSelf;
-
     [Fact]
     public void L30StayingInContactFiveSecondsWinsLeavingRestartsTheCount()
     {
@@ -26,7 +23,7 @@ public class Levels2Tests
         Assert.Equal(Color.white, hit.targetHead.color);
         hit.target.transform.localPosition = Vector3.zero;
         Play.Run(4);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Won(30);
         Assert.True(hit.targetWake.activeSelf);
     }
@@ -42,7 +39,7 @@ public class Levels2Tests
         Pointer.Tap(item);
         Play.Run(0.5f);
         Pointer.Tap(item);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         for (int i = 0; i < 3; i++) Pointer.Tap(item);
         Play.Won(gameID);
     }
@@ -86,14 +83,14 @@ public class Levels2Tests
         GameObject sky = Play.Add(g.gameObject, "sky", typeof(ClickItem));
 
         Pointer held = Pointer.Press(hold);
-        Tap(sky);
+        Play.Tap(sky);
         Play.Run(0.5f);
         held.Release();
         Play.Step();
         Assert.Equal(Vector3.zero, g.targetRumImg.transform.localPosition);
 
         held = Pointer.Press(hold);
-        Tap(sky);
+        Play.Tap(sky);
         Play.Won(36);
         held.Release();
     }
@@ -102,12 +99,12 @@ public class Levels2Tests
     public void L37ReleasingWithTheItemsFarEnoughApartWinsTapsAreWrong()
     {
         LittleGame_37 g = Play.Level(37).GetComponent<LittleGame_37>();
-        Tap(Play.Add(g.gameObject, "cloud", typeof(ClickItem)));
+        Play.Tap(Play.Add(g.gameObject, "cloud", typeof(ClickItem)));
         Assert.Equal(1, Play.Wrongs);
         g.go_RedCorrcet.AddComponent<DragUI>();
         g.go_RedCorrcet.AddComponent<ClickItemTwoSignal>();
         Play.Drag(g.go_RedCorrcet, new Vector2(30, 0));
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Drag(g.go_RedCorrcet, new Vector2(30, 0));
         Play.Won(37);
     }
@@ -185,7 +182,7 @@ public class Levels2Tests
         LittleGame_42 g = Play.Level(42).GetComponent<LittleGame_42>();
         Input.gyro.gravity = new Vector3(0.8f, 0, 0);
         Play.Step(2);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Input.gyro.gravity = Vector3.zero;
         Play.Box(Play.Add(g.gameObject, "slot", typeof(SendHitEnterAndExit)), 50, false, false).transform.localPosition = new Vector3(300, 0, 0);
         Play.Box(g.target.gameObject, 50);
@@ -216,18 +213,11 @@ public class Levels2Tests
         LittleGame_44 g = Play.Level(44).GetComponent<LittleGame_44>();
         UnityEngine.Random.Source = new System.Random(4);
         GameObject dice = Play.Add(g.gameObject, "dice", typeof(ClickItem));
-        Tap(dice);
+        Play.Tap(dice);
         Sprite first = g.img02.sprite;
-        Tap(dice);
+        Play.Tap(dice);
         Assert.NotEqual(g.sps_Dice[0], g.img02.sprite);
-        Input.gyro.gravity = new Vector3(0.6f, 0, 0);
-        for (int i = 0; i < 2; i++)
-        {
-            Input.acceleration = Vector3.zero;
-            Play.Step();
-            Input.acceleration = new Vector3(0, 0.7f, 0);
-            Play.Step();
-        }
+        Play.Shake(2, 0.7f);
         Assert.Equal(g.sps_Dice[0], g.img01.sprite);
         Play.Won(44);
     }
@@ -256,7 +246,7 @@ public class Levels2Tests
         text.GetComponent<Erase>().currentText = words;
         Play.Drag(text, new Vector2(100, 0));
         Play.Run(0.5f);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Won(45);
     }
 
@@ -275,10 +265,10 @@ public class Levels2Tests
         });
         for (int i = 1; i <= 10; i++)
         {
-            Tap(level.transform.Find(i == 10 ? "1" : i.ToString()).gameObject);
+            Play.Tap(level.transform.Find(i == 10 ? "1" : i.ToString()).gameObject);
         }
-        Assert.False(Settled);
-        Tap(level.transform.Find("10").gameObject);
+        Assert.False(Play.Settled);
+        Play.Tap(level.transform.Find("10").gameObject);
         Play.Won(46);
     }
 
@@ -296,11 +286,11 @@ public class Levels2Tests
             }
         });
         LittleGame_47 g = level.GetComponent<LittleGame_47>();
-        foreach (string n in new[] { "2", "1", "3", "4" }) Tap(level.transform.Find(n).gameObject);
+        foreach (string n in new[] { "2", "1", "3", "4" }) Play.Tap(level.transform.Find(n).gameObject);
         Play.Run(0.6f);
         Assert.Equal(1, Play.Wrongs);
         Assert.False(g.imgNum[0].gameObject.activeSelf);
-        foreach (string n in new[] { "1", "2", "3", "4" }) Tap(level.transform.Find(n).gameObject);
+        foreach (string n in new[] { "1", "2", "3", "4" }) Play.Tap(level.transform.Find(n).gameObject);
         Assert.Equal(g.sps_num[3], g.imgNum[3].sprite);
         Play.Won(47);
     }
@@ -314,7 +304,7 @@ public class Levels2Tests
         g.goHair.AddComponent<DragAndSelect>();
         Play.Drag(g.goHair, new Vector2(0, -200));
         Assert.True(g.goCryFace.activeSelf);
-        Tap(g.goCryFace);
+        Play.Tap(g.goCryFace);
         Play.Won(48);
     }
 
@@ -322,12 +312,12 @@ public class Levels2Tests
     public void L50AHardShakeSpinsTheItemThenTheSettlementTapsAreWrong()
     {
         LittleGame_50 g = Play.Level(50).GetComponent<LittleGame_50>();
-        Tap(Play.Add(g.gameObject, "wheel", typeof(ClickItem)));
+        Play.Tap(Play.Add(g.gameObject, "wheel", typeof(ClickItem)));
         Assert.Equal(1, Play.Wrongs);
         Input.gyro.userAcceleration = new Vector3(1.5f, 0, 0);
         Play.Step();
         Play.Run(2);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Won(50, 0);
         Assert.Equal(2100 % 360, g.goRotateItem.transform.localEulerAngles.z, 1);
     }
@@ -356,7 +346,7 @@ public class Levels2Tests
         Assert.True(g.go_Dark.activeSelf);
         Assert.False(g.go_bright.activeSelf);
         Play.Run(0.5f);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Won(54);
     }
 

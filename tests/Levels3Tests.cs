@@ -7,15 +7,12 @@ using Xunit;
 // Levels 60 to 90.
 public class Levels3Tests
 {
-    static void Tap(GameObject go) => Play.Click(go.transform);
-    static bool Settled => Play.Field<GameObject>(SettlementPanel.Instance, "rootPanel").activeSelf;
-
     [Fact]
     public void L60TwoTapsWithinATenthOfASecondWinOneIsWrong()
     {
         GameObject level = Play.Level(60);
         GameObject bell = Play.Add(level, "bell", typeof(SendClickTime));
-        Tap(bell);
+        Play.Tap(bell);
         Play.Run(0.2f);
         Assert.Equal(1, Play.Wrongs);
         Pointer.Tap(bell);
@@ -27,12 +24,12 @@ public class Levels3Tests
     public void L62DraggingTheTargetOffScreenWins()
     {
         LittleGame_62 g = Play.Level(62).GetComponent<LittleGame_62>();
-        Tap(Play.Add(g.gameObject, "sun", typeof(ClickItem)));
+        Play.Tap(Play.Add(g.gameObject, "sun", typeof(ClickItem)));
         Assert.Equal(1, Play.Wrongs);
         g.target.AddComponent<DragUI>();
         g.target.AddComponent<ClickItemTwoSignal>();
         Play.Drag(g.target, new Vector2(300, 0));
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Drag(g.target, new Vector2(900, 0));
         Play.Won(62);
     }
@@ -59,12 +56,12 @@ public class Levels3Tests
     {
         Play.Level(gameID);
         Play.Shake(shakes - 1);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Input.gyro.gravity = Vector3.zero;
         Play.Shake(0);
         Input.acceleration = new Vector3(0, 0.4f, 0);
         Play.Step();
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Shake(1);
         Play.Won(gameID);
     }
@@ -83,9 +80,9 @@ public class Levels3Tests
         }
         Play.Run(3.7f);
         Assert.False(cards[0].IsOpen);
-        Tap(cards[0].gameObject);
+        Play.Tap(cards[0].gameObject);
         Play.Run(0.7f);
-        Tap(cards[2].gameObject);
+        Play.Tap(cards[2].gameObject);
         Play.Run(1.1f);
         Assert.Equal(1, Play.Wrongs);
         Play.Run(1.6f);
@@ -93,7 +90,7 @@ public class Levels3Tests
         Assert.Equal("back", cards[0].GetComponent<Image>().sprite.name);
         foreach (SwitchImg card in cards)
         {
-            Tap(card.gameObject);
+            Play.Tap(card.gameObject);
             Play.Run(0.7f);
         }
         Play.Won(65);
@@ -112,7 +109,7 @@ public class Levels3Tests
             flames.Add(f);
         }
         Play.Step();
-        Tap(flames[7]);
+        Play.Tap(flames[7]);
         Assert.Equal(1, Play.Wrongs);
         GameObject survivor = flames[0];
         for (int i = 1; i < 8; i++)
@@ -123,7 +120,7 @@ public class Levels3Tests
         Assert.Equal(8, survivor.GetComponent<FireAddScale>().count);
         Play.Run(0.4f);
         Assert.Equal(1, survivor.transform.localScale.x, 3);
-        Tap(survivor);
+        Play.Tap(survivor);
         Play.Won(68);
     }
 
@@ -133,15 +130,15 @@ public class Levels3Tests
         LittleGame_70 g = Play.Level(70).GetComponent<LittleGame_70>();
         g.target_Show.SetActive(false);
         g.go_RotateItem.AddComponent<ClickItem>();
-        Tap(g.go_RotateItem);
+        Play.Tap(g.go_RotateItem);
         Play.Run(5.2f);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         g.target.AddComponent<DragAndSelect>();
         Play.Drag(g.target, new Vector2(0, 100));
         Assert.True(g.target_Show.activeSelf);
-        Tap(g.go_RotateItem);
+        Play.Tap(g.go_RotateItem);
         Play.Run(4);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Won(70);
     }
 
@@ -151,7 +148,7 @@ public class Levels3Tests
         LittleGame_72 g = Play.Level(72).GetComponent<LittleGame_72>();
         g.tipsRoot.SetActive(false);
         GameObject answer = Play.Add(g.gameObject, "36", typeof(ClickItem));
-        Tap(answer);
+        Play.Tap(answer);
         Assert.Equal(1, Play.Wrongs);
         g.imgTemp.fillAmount = 0;
         Pointer held = Pointer.Press(Play.Add(g.gameObject, "button", typeof(ClickItemTwoSignal)));
@@ -159,7 +156,7 @@ public class Levels3Tests
         held.Release();
         Play.Until(() => g.tipsRoot.activeSelf);
         Assert.Equal(0.836f, g.imgTemp.fillAmount, 3);
-        Tap(answer);
+        Play.Tap(answer);
         Play.Won(72);
     }
 
@@ -193,8 +190,8 @@ public class Levels3Tests
     {
         LittleGame_77 g = Play.Level(77).GetComponent<LittleGame_77>();
         g.goHideElephent.AddComponent<DragUIAndReset>();
-        Tap(g.goHideElephent);
-        Tap(Play.Add(g.gameObject, "leaf", typeof(DragUIAndReset)));
+        Play.Tap(g.goHideElephent);
+        Play.Tap(Play.Add(g.gameObject, "leaf", typeof(DragUIAndReset)));
         Assert.Equal(1, Play.Wrongs);
         Play.Box(g.targetTouch, 50, false, false).transform.localPosition = new Vector3(300, 0, 0);
         GameObject mouse = Play.Box(Play.Add(g.gameObject, "mouse", typeof(DragUI), typeof(PointUpTouchSendHit)), 50);
@@ -229,10 +226,10 @@ public class Levels3Tests
             target.transform.localPosition = new Vector3(300, 0, 0);
         }).GetComponent<LittleGame_79>();
         GameObject target = g.transform.Find("target").gameObject;
-        Tap(target);
+        Play.Tap(target);
         Assert.Equal(1, Play.Wrongs);
         Play.Until(() => g.isEnter);
-        Tap(target);
+        Play.Tap(target);
         Play.Won(79);
     }
 
@@ -245,7 +242,7 @@ public class Levels3Tests
         Play.Box(g.goHide, 50).AddComponent<DragUI>();
         g.goHide.AddComponent<PointUpTouchSendHit>().goTouch = spot;
         Play.Drag(g.goHide, new Vector2(0, 100));
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.DragOnto(g.goHide, spot);
         Assert.True(g.goShow.activeSelf);
         Play.Won(81);
@@ -272,7 +269,7 @@ public class Levels3Tests
     public void L84FaceUpThreeSecondsWinsTapsAreWrong()
     {
         GameObject level = Play.Level(84);
-        Tap(Play.Add(level, "bed", typeof(ClickItem)));
+        Play.Tap(Play.Add(level, "bed", typeof(ClickItem)));
         Assert.Equal(1, Play.Wrongs);
         Input.gyro.gravity = new Vector3(0, 0, 0.95f);
         Play.Run(2);
@@ -280,7 +277,7 @@ public class Levels3Tests
         Play.Step();
         Input.gyro.gravity = new Vector3(0, 0, 0.95f);
         Play.Run(2);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Won(84);
     }
 
@@ -300,7 +297,7 @@ public class Levels3Tests
             Play.DragOnto(pieces[i], targets[i]);
         }
         Assert.True(g.isEnter01 && g.isEnter02);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
 
         Input.touches = new[] { new Touch { position = new Vector2(400, 900) }, new Touch { phase = TouchPhase.Began, position = new Vector2(600, 900) } };
         Play.Step();

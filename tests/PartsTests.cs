@@ -8,9 +8,6 @@ using Xunit;
 // and the others on a level that holds no logic of its own (67).
 public class PartsTests
 {
-    static void Tap(GameObject go) => Play.Click(go.transform);
-    static bool Settled => Play.Field<GameObject>(SettlementPanel.Instance, "rootPanel").activeSelf;
-
     [Fact]
     public void CommonCountNumWinsAtItsTarget()
     {
@@ -42,12 +39,12 @@ public class PartsTests
     public void OpenOkWinsOnlyOnTheFiveStar()
     {
         GameObject level = Play.Level(103);
-        Tap(level);
+        Play.Tap(level);
         Assert.Equal(1, Play.Wrongs);
         OpenOk five = Play.Add(level, "five", typeof(OpenOk)).GetComponent<OpenOk>();
         five.starLevel = 5;
         five.OkGo = Play.Add(level, "ok");
-        Tap(five.gameObject);
+        Play.Tap(five.gameObject);
         Assert.True(five.OkGo.activeSelf);
         Play.Won(103);
     }
@@ -60,7 +57,7 @@ public class PartsTests
         GameObject level = Play.Level(gameID);
         Play.Drag(level, new Vector2(200, 0), null, steps - 1);
         Play.Drag(level, new Vector2(200, 0), null, steps - 1);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         Play.Drag(level, new Vector2(200, 0), null, steps);
         if (gameID == 104) Assert.True(level.GetComponent<DragFinish>().goShow.activeSelf);
         Play.Won(gameID);
@@ -94,7 +91,7 @@ public class PartsTests
         Play.Drag(level, new Vector2(100, 0), null, 50);
         Assert.Equal(0, g.count);
         Assert.False(g.goTarget02.activeSelf);
-        Assert.False(Settled);
+        Assert.False(Play.Settled);
         g.isDragCount = true;
         Play.Drag(level, new Vector2(100, 0), null, 51);
         Play.Run(0.15f);
@@ -118,7 +115,7 @@ public class PartsTests
         tree.transform.localPosition = new Vector3(0, -500, 0);
         Play.Step();
 
-        Tap(car);
+        Play.Tap(car);
         Play.Run(2.7f);
         Assert.Equal(Vector3.zero, car.transform.localPosition);
         Play.Drag(tree.gameObject, new Vector2(100, 0));
@@ -127,7 +124,7 @@ public class PartsTests
         Assert.Equal(point.transform.localPosition, tree.transform.localPosition);
         Assert.Equal(270, tree.transform.localEulerAngles.z);
         hell.SetActive(false);
-        Tap(car);
+        Play.Tap(car);
         Play.Won(108);
     }
 
@@ -197,7 +194,7 @@ public class PartsTests
     {
         GameObject level = Play.Level(67);
         GameObject button = Play.Add(level, "button", typeof(ClickButtonEffect));
-        Tap(button);
+        Play.Tap(button);
         Play.Run(0.2f);
         Assert.True(button.transform.localScale.x > 1.1f);
         Play.Run(0.4f);
@@ -206,7 +203,7 @@ public class PartsTests
         ClickShowItem show = Play.Add(level, "show", typeof(ClickShowItem)).GetComponent<ClickShowItem>();
         show.go_ShowTarget = Play.Add(level, "hidden");
         show.go_ShowTarget.SetActive(false);
-        Tap(show.gameObject);
+        Play.Tap(show.gameObject);
         Assert.True(show.go_ShowTarget.activeSelf);
 
         ObstacleOp wall = Play.Add(level, "wall", typeof(ObstacleOp)).GetComponent<ObstacleOp>();

@@ -201,6 +201,10 @@ public static class Play
     public static void Set(object o, string name, object value) =>
         o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(o, value);
 
+    public static bool Settled => Field<GameObject>(SettlementPanel.Instance, "rootPanel").activeSelf;
+
+    public static void Tap(GameObject go) => Click(go.transform);
+
     public static void Click(Component c)
     {
         Step();

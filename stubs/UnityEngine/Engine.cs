@@ -163,11 +163,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>OnDisable; coroutines stop only when the object goes inactive, not when the component is disabled.</summary>
         static void Sleep(Behaviour b)
         {
+            if (!b.go.activeInH || b.destroyed)
+                foreach (Coroutine c in coroutines) if (c.owner == b) c.done = true;
             if (!b.isOn) return;
             b.isOn = false;
-            foreach (Coroutine c in coroutines) if (c.owner == b) c.done = true;
             Call(b, "OnDisable", null);
         }
 
@@ -226,6 +228,7 @@ namespace UnityEngine
                 if (b.awoken) Call(b, "OnDestroy", null);
             }
             c.destroyed = true;
+            foreach (Coroutine co in coroutines) if (co.owner == c) co.done = true;
         }
         #endregion
 
