@@ -108,13 +108,13 @@ public static class Scenes
     }
 
     /// <summary>The prefabs live under an inactive holder, so they never wake.</summary>
-    static GameObject Prefab<T>(GameObject holder, string name, Action<T> set = null, params string[] hidden) where T : Component
+    static GameObject Prefab<T>(GameObject holder, string name, Action<T> set = null) where T : Component
     {
         GameObject go = Child(holder, name);
         go.AddComponent<Image>();
         T c = go.AddComponent<T>();
         set?.Invoke(c);
-        Wire(c, hidden);
+        Wire(c);
         return go;
     }
 

@@ -117,27 +117,23 @@ namespace DG.Tweening
             return TweenRunner.Add(target, duration, t => target.localPosition = Lerp(from, endValue, t));
         }
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
+        /// <summary>Moves one local axis (0 is x, 1 is y), leaving the others where they are.</summary>
+        static Tweener DOLocalMoveAxis(Transform target, int axis, float endValue, float duration)
         {
-            float from = target.localPosition.x;
+            float from = axis == 0 ? target.localPosition.x : target.localPosition.y;
             return TweenRunner.Add(target, duration, t =>
             {
                 Vector3 p = target.localPosition;
-                p.x = from + (endValue - from) * t;
+                float v = from + (endValue - from) * t;
+                if (axis == 0) p.x = v;
+                else p.y = v;
                 target.localPosition = p;
             });
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
-        {
-            float from = target.localPosition.y;
-            return TweenRunner.Add(target, duration, t =>
-            {
-                Vector3 p = target.localPosition;
-                p.y = from + (endValue - from) * t;
-                target.localPosition = p;
-            });
-        }
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration) => DOLocalMoveAxis(target, 0, endValue, duration);
+
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) => DOLocalMoveAxis(target, 1, endValue, duration);
 
         /// <summary>Fast turns each axis the short way round; FastBeyond360 turns the whole way to the value.</summary>
         static Vector3 Turn(Vector3 from, Vector3 to, RotateMode mode)

@@ -94,8 +94,6 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => activeInH && !destroyed;
         public GameObject gameObject => this;
-        public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -182,7 +180,6 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
@@ -229,16 +226,9 @@ namespace UnityEngine
             if (routine != null) routine.done = true;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true;
-        }
-
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -276,7 +276,6 @@ namespace UnityEngine
             GameObject copy = new GameObject(source.name);
             copy.active = source.active;
             copy.activeInH = false;
-            copy.tag = source.tag;
             map[source] = copy;
             map[source.transform] = copy.transform;
             foreach (Component c in source.components)
@@ -404,7 +403,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static int frameCount => Engine.frame;
     }
 
     public static class Debug

@@ -20,7 +20,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         internal byte[] bytes = new byte[0];
-        public byte[] data => bytes;
         public string text => System.Text.Encoding.UTF8.GetString(bytes);
     }
 
@@ -62,9 +61,7 @@ namespace UnityEngine.Networking
         public string url { get; }
         public DownloadHandler downloadHandler { get; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
-        public bool isHttpError => responseCode >= 400;
-        public bool isNetworkError { get; private set; }
+        public bool isHttpError { get; private set; }
         public bool isDone => task != null && task.IsCompleted;
 
         public static UnityWebRequest Post(string uri, WWWForm form)
@@ -92,14 +89,13 @@ namespace UnityEngine.Networking
                 using (HttpRequestMessage msg = new HttpRequestMessage(method, url) { Content = content })
                 using (HttpResponseMessage res = await client.SendAsync(msg))
                 {
-                    responseCode = (long)res.StatusCode;
                     downloadHandler.bytes = await res.Content.ReadAsByteArrayAsync();
-                    if (responseCode >= 400) error = "HTTP/1.1 " + responseCode + " " + res.ReasonPhrase;
+                    isHttpError = (int)res.StatusCode >= 400;
+                    if (isHttpError) error = "HTTP/1.1 " + (int)res.StatusCode + " " + res.ReasonPhrase;
                 }
             }
             catch (Exception e)
             {
-                isNetworkError = true;
                 error = e.InnerException?.Message ?? e.Message;
             }
             System.Threading.Interlocked.Decrement(ref InFlight);

@@ -71,13 +71,6 @@ namespace UnityEngine
             parentT.children.Insert(0, this);
         }
 
-        public void SetAsLastSibling()
-        {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Add(this);
-        }
-
         float WorldZ => localEuler.z + (parentT == null ? 0 : parentT.WorldZ);
 
         static Vector3 RotZ(Vector3 v, float degrees)

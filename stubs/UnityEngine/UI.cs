@@ -50,9 +50,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play(bool withChildren = true) { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play(bool withChildren = true) { }
+        public void Stop() { }
     }
 
     /// <summary>
@@ -148,8 +147,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        [SerializeField] bool m_Interactable = true;
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
         public Image image => GetComponent<Image>();
     }
 
@@ -162,7 +159,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && interactable) m_OnClick.Invoke();
+            if (isActiveAndEnabled) m_OnClick.Invoke();
         }
     }
 
