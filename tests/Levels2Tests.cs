@@ -69,6 +69,7 @@ public class Levels2Tests
         g.goText.AddComponent<DragUI>();
         Play.Drag(g.goText, new Vector2(0, 200), g.gameObject);
         Assert.Equal(g.targetPoint.transform.position, g.goText.transform.position);
+        Assert.False(g.goText.GetComponent<Image>().raycastTarget);
         Play.Won(33);
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's event system (UnityEngine.EventSystems). Pointer is the
 // host-facing part: it delivers a gesture to a named object as Unity's input module does, each
-// event to the first object up the hierarchy that handles it.
+// event to the first object up the hierarchy that handles it; a release sends pointer up, then the
+// click or the drop, then end drag.
 using System;
 using System.Collections.Generic;
 
@@ -34,7 +35,8 @@ namespace UnityEngine.EventSystems
 
     /// <summary>
     /// One finger or mouse press: Press, then Move (the first move begins a drag when something
-    /// handles it), then Release over an object, which ends the drag and drops on that object.
+    /// handles it), then Release over an object: pointer up first, then the click (no drag) or the
+    /// drop on that object, then the end of the drag, in the order of Unity's input module.
     /// </summary>
     public sealed class Pointer
     {
@@ -86,17 +88,17 @@ namespace UnityEngine.EventSystems
         {
             GameObject under = dropOn ?? over;
             data.pointerCurrentRaycast.gameObject = under;
-            if (data.dragging)
-            {
-                Execute<IEndDragHandler>(data.pointerDrag, data, h => h.OnEndDrag(data));
-                Execute<IDropHandler>(under, data, h => h.OnDrop(data));
-            }
             Execute<IPointerUpHandler>(data.pointerPress ?? over, data, h => h.OnPointerUp(data));
             if (!data.dragging)
             {
                 GameObject click = Handler<IPointerClickHandler>(under);
                 if (click != null && click == Handler<IPointerClickHandler>(over))
                     Execute<IPointerClickHandler>(click, data, h => h.OnPointerClick(data));
+            }
+            else
+            {
+                Execute<IDropHandler>(under, data, h => h.OnDrop(data));
+                Execute<IEndDragHandler>(data.pointerDrag, data, h => h.OnEndDrag(data));
             }
         }
 
