@@ -43,17 +43,11 @@ public class OperationScale : MonoBehaviour
         Vector3 vector3 = transform.localScale;
         Vector3 vector31 = new Vector3(vector3.x + offset, vector3.y + offset, vector3.z + offset);
 
-        if (vector31.x> 1)
+        if (vector31.x> 2)
         {
             vector31.x = 2;
             vector31.y = 2;
             vector31.z = 2;
-        }
-        else if (vector31.x < 1)
-        {
-            vector31.x = 1;
-            vector31.y = 1;
-            vector31.z = 1;
         }
 
         if (vector31.x >= 0.05f && vector31.y >= 0.05f && vector31.z >= 0.05f )

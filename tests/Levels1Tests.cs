@@ -307,15 +307,17 @@ public class Levels1Tests
     }
 
     [Fact]
-    public void L23DroppingTheTargetWinsOnceSmallEnoughElseItGoesBack()
+    public void L23DroppingTheTargetWinsOncePinchedSmallEnoughElseItGoesBack()
     {
         LittleGame_23 g = Play.Level(23).GetComponent<LittleGame_23>();
         g.target.gameObject.AddComponent<DragUI>();
+        g.target.gameObject.AddComponent<OperationScale>();
         GameObject hole = Play.Add(g.gameObject, "hole", typeof(GetDropItem));
         Play.Drag(g.target.gameObject, new Vector2(0, 200), hole);
         Assert.Equal(1, Play.Wrongs);
         Assert.Equal(Vector3.zero, g.target.localPosition);
-        g.target.localScale = new Vector3(0.6f, 0.6f, 1);
+        Play.Pinch(400, 40);
+        Assert.InRange(g.target.localScale.x, 0.05f, 0.6f);
         Play.Drag(g.target.gameObject, new Vector2(0, 200), hole);
         Play.Won(23);
     }

@@ -299,11 +299,7 @@ public class Levels3Tests
         Assert.True(g.isEnter01 && g.isEnter02);
         Assert.False(Play.Settled);
 
-        Input.touches = new[] { new Touch { position = new Vector2(400, 900) }, new Touch { phase = TouchPhase.Began, position = new Vector2(600, 900) } };
-        Play.Step();
-        Input.touches = new[] { new Touch { position = new Vector2(300, 900), phase = TouchPhase.Moved }, new Touch { phase = TouchPhase.Moved, position = new Vector2(700, 900) } };
-        Play.Step();
-        Input.touches = new Touch[0];
+        Play.Pinch(200, 900);
         Assert.Equal(2, g.goThree.transform.localScale.x);
         Play.DragOnto(pieces[0], targets[0]);
         Play.Won(90);

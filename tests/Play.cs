@@ -154,6 +154,19 @@ public static class Play
         Settle();
     }
 
+    /// <summary>Two fingers on the screen's middle row, moved in steps from one distance apart to another, then lifted.</summary>
+    public static void Pinch(float fromApart, float toApart, int steps = 5)
+    {
+        for (int i = 0; i <= steps; i++)
+        {
+            float half = (fromApart + (toApart - fromApart) * i / steps) / 2;
+            TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
+            Input.touches = new[] { new Touch { phase = phase, position = new Vector2(540 - half, 960) }, new Touch { phase = phase, position = new Vector2(540 + half, 960) } };
+            Step();
+        }
+        Input.touches = new Touch[0];
+    }
+
     /// <summary>Shakes the device upward the given number of times while tilted sideways.</summary>
     public static void Shake(int times, float jolt = 0.4f)
     {
