@@ -96,7 +96,7 @@ public class CommonPanel : MonoBehaviour
                       {
                           LoginAwardPanel.Instance.OpenPanel(() => {
                               btnLoginAward.gameObject.SetActive(false);
-                              textKey.text = key.ToString();
+                              MessageManager.Instance.Dispatch<int>(PanelOp.RefreshKey, key);
                               textHealth.text = health.ToString();
                           });
                       }

@@ -247,6 +247,9 @@ public class ProgramTests
         Assert.False(gift.gameObject.activeSelf);
         Assert.Equal("5", Header.textKey.text);
         Assert.True(GameGlobalController.GamePlay);
+        Play.Click(HeaderButton("btnSet"));
+        Assert.Equal("x5", Play.Field<Text>(SetMrgPanel.Instance, "keyText").text);
+        Play.Click(Play.Field<Button>(SetMrgPanel.Instance, "btn_Close"));
 
         Play.Boot(SystemInfo.deviceUniqueIdentifier);
         Assert.False(HeaderButton("btnLoginAward").gameObject.activeSelf);
