@@ -19,7 +19,7 @@ public class CarMove : MonoBehaviour, IPointerClickHandler
         {
             return;
         }
-        // A new Rigidbody2D is added per tap; only one is destroyed at the end.
+        // A new Rigidbody2D is added per tap; reaching End or Rest removes it.
         this.gameObject.AddComponent<Rigidbody2D>();
         isStartFlag = true;
         // Tells the tree to lock dragging while the car runs.
@@ -58,7 +58,7 @@ public class CarMove : MonoBehaviour, IPointerClickHandler
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        // Reaching End wins; it is the only place the body is removed.
+        // Reaching End wins and removes the body.
         if (collision.transform.name == "End")
         {
             if (GameGlobalController.GamePlay)
@@ -83,6 +83,7 @@ public class CarMove : MonoBehaviour, IPointerClickHandler
     {
         cantMove = false;
         isStartFlag = false;
+        Destroy(GetComponent<Rigidbody2D>());
         this.transform.position = startPos;
         this.transform.localEulerAngles = startAngle;
 

@@ -50,7 +50,7 @@ public class HitSendInfo : MonoBehaviour
         if (collision.transform.gameObject == target) {
             isOpenCalc = false;
             time = 0;
-            tweener.Pause();
+            tweener.Kill();
             targetHead.color = Color.white;
         }
     }

@@ -40,13 +40,13 @@ public class LittleGame_06 : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts both parents back under rootChick each time the level opens, undoing the reparenting
-    /// done on a triple tap.
+    /// Puts the egg and the chicken back under rootChick each time the level opens, undoing the
+    /// reparenting done on a triple tap.
     /// </summary>
     private void OnEnable()
     {
-        eggGo.transform.parent.SetParent(rootChick.transform);
-        chickenGo.transform.parent.SetParent(rootChick.transform);
+        eggGo.transform.SetParent(rootChick.transform);
+        chickenGo.transform.SetParent(rootChick.transform);
     }
 
     private void GetClickItemName(string itemName, Vector3 pos)
@@ -64,11 +64,13 @@ public class LittleGame_06 : MonoBehaviour
     }
 
     /// <summary>
-    /// rootChick is re-shown because the level may have hidden it.
+    /// rootChick is re-shown because the level may have hidden it; the egg hides until the next
+    /// triple tap.
     /// </summary>
     private void RestDatas()
     {
         rootChick.SetActive(true);
+        eggGo.GetComponent<Image>().enabled = false;
         if (tInfos != null)
         {
             for (int i = 0, length = tInfos.Count; i < length; i++)
@@ -89,6 +91,11 @@ public class LittleGame_06 : MonoBehaviour
 
     private void SendThreeTimesClick()
     {
+        // Only the first triple tap reveals the egg and moves the chicken.
+        if (eggGo.GetComponent<Image>().enabled)
+        {
+            return;
+        }
         // Reparenting the egg and chicken themselves lifts them out from under rootChick for the
         // reveal.
         eggGo.transform.parent = this.transform;

@@ -71,12 +71,12 @@ public class LittleGame_09 : MonoBehaviour
     }
 
     /// <summary>
-    /// isShowPic is not cleared, so a revisited level keeps the letter state tracked as open while
-    /// showing it closed.
+    /// Closes the letter again, so a revisited level needs the tilt once more.
     /// </summary>
     private void OnDisable()
     {
         isFinishFlag = false;
+        isShowPic = false;
         go_LetterClose.SetActive(true);
         go_LetterOpen.SetActive(false);
     }

@@ -45,10 +45,12 @@ public class LittleGame_11 : MonoBehaviour
     }
 
     /// <summary>
-    /// count and isFinishFlag survive this reset.
+    /// Clears the count and the finish so the level can be won again.
     /// </summary>
     private void RestDatas()
     {
+        count = 0;
+        isFinishFlag = false;
         fireInfo.RestInfo();
         go_fire.SetActive(true);
         // Hides every lit flame so each candle can be lit again.

@@ -64,10 +64,12 @@ public class LittleGame_12 : MonoBehaviour
         }
     }
     /// <summary>
-    /// list and isFinishFlag are not cleared on reset.
+    /// Clears the hits and the finish so the level can be won again.
     /// </summary>
     private void RestDatas()
     {
+        list.Clear();
+        isFinishFlag = false;
         if (tInfos != null)
         {
             for (int i = 0, length = tInfos.Count; i < length; i++)

@@ -59,6 +59,7 @@ public class LittleGame_13 : MonoBehaviour
         // Fades the text back in over 0.1 s and requires erasing again.
         targetText.DOFade(1, 0.1f);
         isErase = false;
+        isFinishFlag = false;
     }
 
     private void OnDisable()

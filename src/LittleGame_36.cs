@@ -33,10 +33,10 @@ public class LittleGame_36 : MonoBehaviour
     }
 
     /// <summary>
-    /// Reaching targetEnd wins; nothing checks isFinish, so a second hit would judge again.
+    /// Reaching targetEnd wins once.
     /// </summary>
     private void GetHitInfo(string t1) {
-        if (targetEnd.name==t1) {
+        if (targetEnd.name==t1 && !isFinish) {
             isFinish = true;
             JudgePanel.Instance.ShowJudge(true, delegate {
                 SettlementPanel.Instance.OpenPanel();

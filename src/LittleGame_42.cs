@@ -25,7 +25,7 @@ public class LittleGame_42 : MonoBehaviour
     /// </summary>
     private void SendHitItem(Transform arg1, bool arg2)
     {
-        if (arg2 && target != null)
+        if (arg2 && arg1 == target)
         {
             isSetted = true;
         }

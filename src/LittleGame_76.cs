@@ -24,7 +24,10 @@ public class LittleGame_76 : MonoBehaviour
 
     private void GetHitName(string t1)
     {
-        
+        if (isFinish)
+        {
+            return;
+        }
 
         // Names are compared as exact strings. Touching the rabbit resets both runners and gives a
         // wrong verdict. Touching the turtle wins.

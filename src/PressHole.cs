@@ -23,8 +23,8 @@ public class PressHole : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         if (isPress && GameGlobalController.GamePlay)
         {
-            // TimeSpan.Seconds is only the seconds part, so it wraps to 0 after 59 seconds.
-            int second = (System.DateTime.Now - lastDateTime).Seconds;
+            // Whole seconds held in total, past a minute too.
+            int second = (int)(System.DateTime.Now - lastDateTime).TotalSeconds;
             if (second >= 2)
             {
                 MessageManager.Instance.Dispatch<int>(LittleGame.SendPressHoleTime,second);

@@ -48,6 +48,8 @@ public class TreeTouch : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
     public virtual void OnPointerUp(PointerEventData eventData)
     {
         GetComponent<MaskableGraphic>().raycastTarget = true;
+        // A press without a drag gets no end drag, so the car is released here too.
+        MessageManager.Instance.Dispatch(LittleGame.SendTreeMove, false);
     }
 
     public void OnDrag(PointerEventData eventData)

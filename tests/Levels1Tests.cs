@@ -386,7 +386,12 @@ public class Levels1Tests
         GameObject eraser = Play.Box(Play.Add(g.gameObject, "eraser", typeof(EraseAndInActive)), 50, false, false);
         eraser.transform.localPosition = new Vector3(300, -300, 0);
         eraser.GetComponent<EraseAndInActive>().targetId = 2;
+        int erased = 0;
+        System.Action<int> count = id => erased++;
+        MessageManager.Instance.AddListener(LittleGame.SendErase, count);
         Play.Drag(eraser, new Vector2(10, 0));
         Play.Won(28);
+        MessageManager.Instance.RemoveListener(LittleGame.SendErase, count);
+        Assert.Equal(1, erased);
     }
 }

@@ -181,6 +181,10 @@ public class Levels3Tests
         Assert.Equal(0, g.go_Rabbit.transform.localPosition.x, 0);
         g.go_Turtle.transform.localPosition = Vector3.zero;
         Pointer held = Pointer.Press(Play.Add(g.gameObject, "brake", typeof(ClickItemTwoSignal)));
+        Play.Until(() => Play.Sounds("clip_Correct") == 1);
+        g.go_Rabbit.transform.localPosition = new Vector3(100, 0, 0);
+        Play.Step(2);
+        Assert.Equal(1, Play.Wrongs);
         Play.Won(76);
         held.Release();
     }

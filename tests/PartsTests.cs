@@ -104,7 +104,7 @@ public class PartsTests
     {
         GameObject car = Play.Level(108);
         Transform road = car.transform.parent;
-        Play.Box(car, 50);
+        Play.Box(car, 50, false, false);
         GameObject hell = Play.Box(Play.Add(road.gameObject, "hell"), 50, false, false);
         hell.transform.localPosition = new Vector3(200, 0, 0);
         Play.Box(Play.Add(road.gameObject, "End"), 50, false, false).transform.localPosition = new Vector3(400, 0, 0);
@@ -115,9 +115,13 @@ public class PartsTests
         tree.transform.localPosition = new Vector3(0, -500, 0);
         Play.Step();
 
+        Play.Tap(tree.gameObject);
         Play.Tap(car);
-        Play.Run(2.7f);
+        Play.Run(1);
+        Assert.True(car.transform.localPosition.x > 50);
+        Play.Run(1.7f);
         Assert.Equal(Vector3.zero, car.transform.localPosition);
+        Assert.True(car.GetComponent<Rigidbody2D>() == null);
         Play.Drag(tree.gameObject, new Vector2(100, 0));
         Assert.Equal(new Vector3(0, -500, 0), tree.transform.localPosition);
         Play.Drag(tree.gameObject, new Vector2(200, 500));

@@ -33,6 +33,8 @@ namespace DG.Tweening
 
         public void Pause() { paused = true; }
 
+        public void Kill() { finished = true; }
+
         internal void Tick(float dt)
         {
             if (!target) { finished = true; return; }

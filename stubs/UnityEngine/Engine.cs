@@ -201,6 +201,8 @@ namespace UnityEngine
             if (o.destroyed) return;
             if (o is GameObject go)
             {
+                // As in Unity, the whole hierarchy gets OnDisable while it is still intact.
+                SleepAll(go);
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 foreach (Component c in go.components.ToArray()) DestroyComponent(c);
                 go.transform.SetParent(null, false);
@@ -217,6 +219,12 @@ namespace UnityEngine
                 }
             }
             else o.destroyed = true;
+        }
+
+        static void SleepAll(GameObject go)
+        {
+            foreach (Component c in go.components.ToArray()) if (c is Behaviour b) Sleep(b);
+            foreach (Transform child in go.transform.children.ToArray()) SleepAll(child.gameObject);
         }
 
         static void DestroyComponent(Component c)
