@@ -161,10 +161,8 @@ public class CommonPanel : MonoBehaviour
                                                     };
                                                     AdAndroidCallBack.Instance.OnAdCloseCallBack = () =>
                                                     {
-                                                        // In this path the key reward display also runs on
-                                                        // close, so after a finished ad it shows once on
-                                                        // complete and once on close.
-                                                        RewardShowPanel.Instance.ShowKey(DataManager.Instance.KeyReward);
+                                                        // The key reward shows on complete only, once the
+                                                        // award is granted.
                                                     };
                                                     AdAndroidCallBack.Instance.OnAdCompleteCallBack = () =>
                                                     {
@@ -190,9 +188,6 @@ public class CommonPanel : MonoBehaviour
                                                         MessageManager.Instance.Dispatch<int>(PanelOp.RefreshKey, _key);
 
                                                         isPlayAd = false;
-                                                        // The reward display is shown twice in this branch,
-                                                        // once before and once after the refresh.
-                                                        RewardShowPanel.Instance.ShowKey(DataManager.Instance.KeyReward);
                                                     }, () =>
                                                     {
                                                         isPlayAd = false;
@@ -263,8 +258,7 @@ public class CommonPanel : MonoBehaviour
                                 TipsPanel.Instance.OpenSmallPanel("提示", "视频没准备好", null);
                                 isPlayAd = false;
                             };
-                            // Empty close handler replaces any handler set by the use-key path,
-                            // which would otherwise show the key reward again.
+                            // Empty close handler replaces any handler set by another ad path.
                             AdAndroidCallBack.Instance.OnAdCloseCallBack = () =>
                             {
                             };

@@ -156,10 +156,10 @@ public class DataManager : MonoBehaviour
 
                 NetBaseInfo.GameConfig healthConfig = NetWorkManager.Instance.GetGameConfig( ConfigType.HealthRecover );
                 int so = 600;
-                // If the config name is not a number, TryParse sets so to 0 rather than keeping
-                // 600, so the recovery time becomes 0.
+                // If the config name is not a number, the recovery time stays at 600.
                 if ( !int.TryParse( healthConfig.name, out so ) )
                 {
+                    so = 600;
                     Debug.Log( "获取体力回复时间转换失败" );
                 }
                 healthRecoverSeconds = so;

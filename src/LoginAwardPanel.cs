@@ -68,7 +68,7 @@ public class LoginAwardPanel : MonoBehaviour
             ani.transform.localScale = Vector3.zero;
             ani.Play("Lipinhe_ani");
             ani.gameObject.transform.DOScale(Vector3.one, 0.2f);
-            ani.transform.DOLocalMove(goEnd.transform.position, 0.2f);
+            ani.transform.DOMove(goEnd.transform.position, 0.2f);
         }
     }
 
@@ -84,7 +84,7 @@ public class LoginAwardPanel : MonoBehaviour
         // Scales the box from zero to full while moving it to the end marker over 0.2 s.
         ani.Play("Lipinhe_ani");
         ani.gameObject.transform.DOScale(Vector3.one, 0.2f);
-        ani.transform.DOLocalMove(goEnd.transform.position, 0.2f).OnComplete(() =>
+        ani.transform.DOMove(goEnd.transform.position, 0.2f).OnComplete(() =>
         {
         });
     }

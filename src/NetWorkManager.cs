@@ -556,6 +556,10 @@ public class NetWorkManager : MonoBehaviour
                         callBack?.Invoke(-1);
                     }
                 }
+                else
+                {
+                    WrongPanel.Instance.OpenPanel();
+                }
             }
         }
         else
@@ -674,7 +678,7 @@ public class NetWorkManager : MonoBehaviour
                     //下载个人头像
                     UnityWebRequest wwwHeadSp = UnityWebRequestTexture.GetTexture(loginUser.headUrl);
                     yield return wwwHeadSp.SendWebRequest();
-                    if (wwwHeadSp.isDone)
+                    if (wwwHeadSp.isDone && string.IsNullOrEmpty(wwwHeadSp.error))
                     {
                         Texture2D tex = DownloadHandlerTexture.GetContent(wwwHeadSp);
                         if (tex)
@@ -711,11 +715,11 @@ public class NetWorkManager : MonoBehaviour
 
                                     StartCoroutine(LoadImg(temp_headUrl, (Sprite sp, string url) =>
                                     {
-                                        NetWorkManager.dic_sps_heads.Add(url, sp);
+                                        NetWorkManager.dic_sps_heads[url] = sp;
                                     }));
                                     StartCoroutine(LoadImg(temp_titleUrl, (Sprite sp, string url) =>
                                     {
-                                        NetWorkManager.dic_sps_IQTitle.Add(url, sp);
+                                        NetWorkManager.dic_sps_IQTitle[url] = sp;
                                     }));
                                 }
                             }
@@ -739,11 +743,16 @@ public class NetWorkManager : MonoBehaviour
         {
             UnityWebRequest wwwHeadSp = UnityWebRequestTexture.GetTexture(loginUser.headUrl);
             yield return wwwHeadSp.SendWebRequest();
-            if (wwwHeadSp.isDone)
+            if (wwwHeadSp.isDone && string.IsNullOrEmpty(wwwHeadSp.error))
             {
                 Texture2D tex = DownloadHandlerTexture.GetContent(wwwHeadSp);
                 if (tex)
                 {
+                    if (headSp)
+                    {
+                        Destroy(headSp.texture);
+                        Destroy(headSp);
+                    }
                     headSp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
                 }
             }

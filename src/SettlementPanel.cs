@@ -84,11 +84,10 @@ public class SettlementPanel : MonoBehaviour
                                        TipsPanel.Instance.OpenSmallPanel(TipsData.Tips, "视频没准备好", null);
                                        isPlayAd = false;
                                    };
-                                     // Closing the video also shows the key popup, separately from
-                                     // the award granted on completion.
+                                     // Closing the video shows nothing; the key popup comes with the
+                                     // award granted on completion.
                                      AdAndroidCallBack.Instance.OnAdCloseCallBack = () =>
                                      {
-                                         RewardShowPanel.Instance.ShowKey(DataManager.Instance.KeyReward);
                                      };
                                    AdAndroidCallBack.Instance.OnAdCompleteCallBack = () =>
                                    {
@@ -109,9 +108,6 @@ public class SettlementPanel : MonoBehaviour
                                        isPlayAd = false;
                                        RewardShowPanel.Instance.ShowKey(DataManager.Instance.KeyReward);
                                        MessageManager.Instance.Dispatch<int>(PanelOp.RefreshKey, key);
-                                       // The popup is shown twice on this path, restarting its
-                                       // tween.
-                                       RewardShowPanel.Instance.ShowKey(DataManager.Instance.KeyReward);
                                    },
                                    () =>
                                    {

@@ -49,15 +49,15 @@ public class TipsPanel : MonoBehaviour
         });
         btn_Small_Confirm.onClick.AddListener(() =>
         {
-            // The dialog is hidden before the callback runs, so a callback that opens a new small
-            // tip stays visible.
+            // The dialog is hidden and its callback cleared before the callback runs, so a callback
+            // that opens a new small tip keeps it visible with its own callback.
             rootSmallPanel.SetActive(false);
-            if (small_Action != null)
-            {
-                small_Action();
-            }
-            // Cleared after the call; a callback that stores a new action is overwritten here.
+            System.Action action = small_Action;
             small_Action = null;
+            if (action != null)
+            {
+                action();
+            }
             AudioManager.Instance.PlaySound(MusicType.Click);
         });
 

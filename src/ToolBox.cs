@@ -26,8 +26,9 @@ public static class ToolBox
             }
 
         }
-        catch
+        catch (System.Exception e)
         {
+            Debug.LogError(e);
             return default(T);
         }
 
@@ -39,7 +40,7 @@ public static class ToolBox
         Vector3 p1 = point - linePoint1;
         Vector3 p2 = linePoint2 - linePoint1;
         Vector3 p3 = Vector3.Project(p1, p2);
-        return Mathf.Sqrt(Mathf.Pow(Vector3.Magnitude(p1), 2) - Mathf.Pow(Vector3.Magnitude(p3), 2));
+        return Mathf.Sqrt(Mathf.Abs(Mathf.Pow(Vector3.Magnitude(p1), 2) - Mathf.Pow(Vector3.Magnitude(p3), 2)));
     }
 
     public static T Clone<T>(T RealObject)

@@ -54,9 +54,11 @@ public class ProgramTests
     public void WinOpensSettlementRecordsThePassAndNextReplayAndTheLastLevelBehave()
     {
         Play.BootAt(23);
+        Play.Player.headUrl = "";
         ClickStart();
         Assert.Equal(26, GameLoader.currentGameID);
         WinTapTarget(Object.FindObjectOfType<GameLoader>().currentGame);
+        Assert.Empty(Engine.Errors);
         Assert.Equal("恭喜过关，第24关完成！", Play.Field<Text>(SettlementPanel.Instance, "content").text);
         Assert.Equal(24, Play.Player.level);
         Assert.Equal(LevelType.Completed, Play.Grid(24).IsComplete);

@@ -25,6 +25,12 @@ public class StartTests
         Assert.Equal(64, header.imgHead.sprite.texture.width);
         Play.Until(() => NetWorkManager.dic_sps_heads.Count == 5 && NetWorkManager.dic_sps_IQTitle.Count == 5);
         Assert.Empty(Engine.Errors);
+
+        Play.Player.headUrl = "";
+        Play.Boot(SystemInfo.deviceUniqueIdentifier);
+        Assert.Equal(7, NetWorkManager.Instance.GameConfigs.Count);
+        Play.Until(() => NetWorkManager.dic_sps_heads.Count == 5);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

@@ -25,9 +25,13 @@ namespace UnityEngine.Networking
 
     public sealed class DownloadHandlerTexture : DownloadHandler
     {
-        /// <summary>A texture from PNG bytes (size from the header); none from anything else.</summary>
+        /// <summary>
+        /// A texture from PNG bytes (size from the header); none from anything else. As in Unity, a
+        /// request that failed on the network has no content to read: it throws.
+        /// </summary>
         public static Texture2D GetContent(UnityWebRequest www)
         {
+            if (!string.IsNullOrEmpty(www.error) && !www.isHttpError) throw new InvalidOperationException(www.error);
             byte[] b = www.downloadHandler.bytes;
             byte[] sig = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
             if (b.Length < 24) return null;
